@@ -94,8 +94,9 @@ namespace VelneNo.Editor.Wpf.ToolboxControlsInstaller
             // Registry.SetValue needs the hive prefix, while Uninstall goes through
             // Registry.LocalMachine and needs the bare path.
             var regKeyName = "HKEY_LOCAL_MACHINE\\" + GetTciRegistryKeyName(dllPath);
-            // The default value holds the toolbox category name.
-            Registry.SetValue(regKeyName, null, categoryName);
+            // The default value holds the toolbox category name; "" names it on .NET and on Mono,
+            // which rejects null.
+            Registry.SetValue(regKeyName, "", categoryName);
             // Codebase is stored exactly as given on the command line, so a relative path stays
             // relative.
             Registry.SetValue(regKeyName, "Codebase", dllPath);
