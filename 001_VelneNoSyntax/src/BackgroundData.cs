@@ -109,6 +109,11 @@ namespace VelneNo.Syntax
 						}
 						if (bgItem.From == bgItem.To)
 						{
+							if (value.IsEmpty)
+							{
+								_items.RemoveAt(i);
+								return;
+							}
 							bgItem.Color = value;
 							break;
 						}
