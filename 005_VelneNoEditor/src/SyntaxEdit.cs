@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace VelneNo.Editor
+{
+	/// <summary>
+	/// The editor control.
+	/// </summary>
+	public class SyntaxEdit : Control
+	{
+	}
+}
