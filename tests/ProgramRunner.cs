@@ -5,24 +5,14 @@ using System.IO;
 namespace VelneNo.Tests
 {
 	/// <summary>
-	/// Runs a built program of the solution under mono, the way a user starts it.
+	/// Runs the built programs of the solution under mono, the way a user starts them, and the tools
+	/// the tests drive them with.
 	/// </summary>
 	internal static class ProgramRunner
 	{
 		public static string Run(string exeName, params string[] args)
 		{
-			var info = new ProcessStartInfo("mono")
-			{
-				UseShellExecute = false,
-				RedirectStandardOutput = true,
-			};
-			info.Arguments = Quote(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, exeName));
-			foreach (string arg in args)
-			{
-				info.Arguments += " " + Quote(arg);
-			}
-			info.EnvironmentVariables["MONO_IOMAP"] = "all";
-			using (Process process = Process.Start(info))
+			using (Process process = StartProgram(exeName, args))
 			{
 				string output = process.StandardOutput.ReadToEnd();
 				process.WaitForExit();
@@ -30,9 +20,24 @@ namespace VelneNo.Tests
 			}
 		}
 
-		private static string Quote(string arg)
+		public static Process StartProgram(string exeName, params string[] args)
 		{
-			return "\"" + arg + "\"";
+			string[] monoArgs = new string[args.Length + 1];
+			monoArgs[0] = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, exeName);
+			args.CopyTo(monoArgs, 1);
+			return Start("mono", monoArgs);
+		}
+
+		public static Process Start(string fileName, params string[] args)
+		{
+			var info = new ProcessStartInfo(fileName)
+			{
+				UseShellExecute = false,
+				RedirectStandardOutput = true,
+			};
+			info.Arguments = string.Join(" ", Array.ConvertAll(args, arg => "\"" + arg + "\""));
+			info.EnvironmentVariables["MONO_IOMAP"] = "all";
+			return Process.Start(info);
 		}
 
 		public static string NewFolder()

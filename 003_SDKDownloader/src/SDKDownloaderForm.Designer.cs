@@ -241,7 +241,7 @@ namespace SDKDownloader
                 m_client.DownloadProgressChanged += WebClientProgressChanged;
                 m_client.DownloadDataCompleted += WebClientDownloadCompleted;
                 tmrProgress.Start();
-                m_client.DownloadDataAsync(new Uri("https://files.example/grasshopper/1.0/docs/en/GrasshopperSDK.chm"));
+                m_client.DownloadDataAsync(new Uri(System.Configuration.ConfigurationManager.AppSettings["SDKDocumentationAddress"]));
             }
             catch (System.Exception ex)
             {
