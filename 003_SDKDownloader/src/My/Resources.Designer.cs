@@ -1,5 +1,4 @@
 using System.Drawing;
-using System.Globalization;
 using System.Resources;
 
 namespace SDKDownloader.My.Resources
@@ -11,7 +10,6 @@ namespace SDKDownloader.My.Resources
     internal class Resources
     {
         private static ResourceManager resourceMan;
-        private static CultureInfo resourceCulture;
 
         internal static ResourceManager ResourceManager
         {
@@ -25,115 +23,109 @@ namespace SDKDownloader.My.Resources
             }
         }
 
-        internal static CultureInfo Culture
-        {
-            get { return resourceCulture; }
-            set { resourceCulture = value; }
-        }
-
         internal static Bitmap _01
         {
-            get { return (Bitmap)ResourceManager.GetObject("_01", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_01"); }
         }
 
         internal static Bitmap _02
         {
-            get { return (Bitmap)ResourceManager.GetObject("_02", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_02"); }
         }
 
         internal static Bitmap _03
         {
-            get { return (Bitmap)ResourceManager.GetObject("_03", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_03"); }
         }
 
         internal static Bitmap _04
         {
-            get { return (Bitmap)ResourceManager.GetObject("_04", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_04"); }
         }
 
         internal static Bitmap _05
         {
-            get { return (Bitmap)ResourceManager.GetObject("_05", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_05"); }
         }
 
         internal static Bitmap _06
         {
-            get { return (Bitmap)ResourceManager.GetObject("_06", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_06"); }
         }
 
         internal static Bitmap _07
         {
-            get { return (Bitmap)ResourceManager.GetObject("_07", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_07"); }
         }
 
         internal static Bitmap _08
         {
-            get { return (Bitmap)ResourceManager.GetObject("_08", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_08"); }
         }
 
         internal static Bitmap _09
         {
-            get { return (Bitmap)ResourceManager.GetObject("_09", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_09"); }
         }
 
         internal static Bitmap _10
         {
-            get { return (Bitmap)ResourceManager.GetObject("_10", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_10"); }
         }
 
         internal static Bitmap _11
         {
-            get { return (Bitmap)ResourceManager.GetObject("_11", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_11"); }
         }
 
         internal static Bitmap _12
         {
-            get { return (Bitmap)ResourceManager.GetObject("_12", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_12"); }
         }
 
         internal static Bitmap _13
         {
-            get { return (Bitmap)ResourceManager.GetObject("_13", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_13"); }
         }
 
         internal static Bitmap _14
         {
-            get { return (Bitmap)ResourceManager.GetObject("_14", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_14"); }
         }
 
         internal static Bitmap _15
         {
-            get { return (Bitmap)ResourceManager.GetObject("_15", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_15"); }
         }
 
         internal static Bitmap _16
         {
-            get { return (Bitmap)ResourceManager.GetObject("_16", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_16"); }
         }
 
         internal static Bitmap _17
         {
-            get { return (Bitmap)ResourceManager.GetObject("_17", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_17"); }
         }
 
         internal static Bitmap _18
         {
-            get { return (Bitmap)ResourceManager.GetObject("_18", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_18"); }
         }
 
         internal static Bitmap _19
         {
-            get { return (Bitmap)ResourceManager.GetObject("_19", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_19"); }
         }
 
         internal static Bitmap _20
         {
-            get { return (Bitmap)ResourceManager.GetObject("_20", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_20"); }
         }
 
         internal static Bitmap _21
         {
-            get { return (Bitmap)ResourceManager.GetObject("_21", resourceCulture); }
+            get { return (Bitmap)ResourceManager.GetObject("_21"); }
         }
     }
 }
