@@ -132,12 +132,14 @@ namespace VelneNo.Editor
             string organization = string.Empty;
             try
             {
-                var searcher = new ManagementClass("Win32_OperatingSystem");
-                foreach (var item in searcher.GetInstances())
+                using (var searcher = new ManagementClass("Win32_OperatingSystem"))
+                using (var instances = searcher.GetInstances())
+                foreach (var item in instances)
                 {
                     // Any exception here, including a null Organization value, goes to the catch
                     // and returns empty without trying the registry.
-                    organization = item["Organization"].ToString();
+                    using (item)
+                        organization = item["Organization"].ToString();
 
                     if (!string.IsNullOrEmpty(organization))
                         break;
@@ -165,13 +167,16 @@ namespace VelneNo.Editor
                     registryKey = registryKey.OpenSubKey("SOFTWARE", false);
 
                 if (registryKey != null)
-                    registryKey = registryKey.OpenSubKey("Microsoft", false);
+                    using (RegistryKey parent = registryKey)
+                        registryKey = parent.OpenSubKey("Microsoft", false);
 
                 if (registryKey != null)
-                    registryKey = registryKey.OpenSubKey("Windows NT", false);
+                    using (RegistryKey parent = registryKey)
+                        registryKey = parent.OpenSubKey("Windows NT", false);
 
                 if (registryKey != null)
-                    registryKey = registryKey.OpenSubKey("CurrentVersion", false);
+                    using (RegistryKey parent = registryKey)
+                        registryKey = parent.OpenSubKey("CurrentVersion", false);
 
                 // A missing value makes ToString throw, which the catch turns into an empty
                 // result.
@@ -193,15 +198,15 @@ namespace VelneNo.Editor
 
         private static void ReplaceEnviromentVariable(StringBuilder stringBuilder, string text)
         {
-            if (!text.StartsWith("%"))
+            if (!text.StartsWith("%") || text.Trim(new[] { '%' }).Contains("%"))
             {
                 ReplaceInSnippetCode(stringBuilder, text);
                 return;
             }
 
-            // Text starting with '%' is treated as one variable name as a whole, with '%' trimmed
-            // from both ends. A lookup that finds nothing returns null, which
-            // StringBuilder.Replace treats as empty, so the token is removed.
+            // Text starting with '%' and holding no other '%' inside is treated as one variable
+            // name as a whole, with '%' trimmed from both ends. A lookup that finds nothing returns
+            // null, which StringBuilder.Replace treats as empty, so the token is removed.
             stringBuilder.Replace(text, GetEnvironmentVariable(text.Trim(new[] { '%' })));
         }
 
