@@ -32,6 +32,20 @@ namespace VelneNo.Tests
 		}
 
 		[Fact]
+		public void ARelativeSourceCopiesTheTreeUnderTheTarget()
+		{
+			string root = ProgramRunner.NewFolder();
+			string target = Path.Combine(root, "dst");
+			Directory.CreateDirectory(Path.Combine(root, "src", "sub"));
+			File.WriteAllText(Path.Combine(root, "src", "sub", "b.txt"), "b");
+			string source = new System.Uri(Directory.GetCurrentDirectory() + "/").MakeRelativeUri(new System.Uri(Path.Combine(root, "src"))).ToString();
+
+			ProgramRunner.Run(Copier, source, target);
+
+			Assert.Equal("b", File.ReadAllText(Path.Combine(target, "sub", "b.txt")));
+		}
+
+		[Fact]
 		public void AMissingSourceCopiesNothing()
 		{
 			string root = ProgramRunner.NewFolder();

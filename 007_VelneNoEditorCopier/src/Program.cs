@@ -49,9 +49,9 @@ namespace VelneNo.Editor.Copier {
 					//copy files
 					System.IO.FileInfo[] files = sourceInfo.GetFiles("*.*", System.IO.SearchOption.AllDirectories);
 					foreach(System.IO.FileInfo file in files) {
-						// The relative part comes from stripping source out of the file's folder
-						// path, e.g. source C:\a, file folder C:\a\b gives target + \b.
-						System.IO.DirectoryInfo fileTargetInfo = new System.IO.DirectoryInfo(target + file.DirectoryName.Replace(source, string.Empty));
+						// The relative part is the file's folder path past the source's full path,
+						// e.g. source C:\a, file folder C:\a\b gives target + \b.
+						System.IO.DirectoryInfo fileTargetInfo = new System.IO.DirectoryInfo(target + file.DirectoryName.Substring(sourceInfo.FullName.TrimEnd('\\', '/').Length));
 
 						if(fileTargetInfo.Exists != true) {
 							fileTargetInfo.Create();
