@@ -86,6 +86,10 @@ namespace VelneNo.Editor.Wpf
 
 		private void OkButton_Click(object sender, RoutedEventArgs e)
 		{
+			// Text that is no number is rejected and the dialog stays open.
+			int line;
+			if (!int.TryParse(LineNumberTextBox.Text, out line))
+				return;
 			_accepted = true;
 			Close();
 		}

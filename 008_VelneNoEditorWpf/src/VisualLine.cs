@@ -175,7 +175,7 @@ namespace VelneNo.Editor.Wpf
         private double AddTextFragment(List<TextFragmentData> fragments, Point position, TextFragmentRenderingArgs args) {
 			TextStyle style = TextStyle.Default; int start;
 			ILexStyle tempStyle = GetLexStyle(args.Style, ref style); 
-			bool useLineSeparator = _lineSeparator.NeedHighlightDisplayLine(args.LineIndex);
+			bool useLineSeparator = _lineSeparator.NeedHighlightDisplayLine(Index);
 			// A start of 0 with an end of -1 means the whole line; otherwise the range is
 			// inclusive at both ends.
 			string s = args.StartCharIndex == 0 && args.EndCharIndex == -1 ? args.Line : args.Line.Substring(args.StartCharIndex, args.EndCharIndex - args.StartCharIndex + 1);
@@ -194,7 +194,7 @@ namespace VelneNo.Editor.Wpf
 			else {
             	color = System.Drawing.Color.Black;
             	c = _editor.Foreground is SolidColorBrush ? ((SolidColorBrush)_editor.Foreground).Color : Colors.Black;
-				if (args.InSelection) color = System.Drawing.Color.Red;
+				if (args.InSelection) color = this.GetFontColor(System.Drawing.Color.FromArgb(c.R,c.G,c.B), style);
 				else if (useLineSeparator && _lineSeparator.HighlightForeColor != System.Drawing.Color.Empty)
 					color = _lineSeparator.HighlightForeColor;
 				else color = this.GetFontColor(System.Drawing.Color.FromArgb(c.R,c.G,c.B), style);
@@ -240,7 +240,7 @@ namespace VelneNo.Editor.Wpf
 			if ((style & TextStyle.Error) != 0) {
 				_errorUnderlineBounds.Add(new Rect(position.X, _editor.LineHeight, fragmentWidth, 0), GetWavePen(style & ~TextStyle.VariantError));
 			}
-            if ((style & TextStyle.VariantError) != 0) {
+            else if ((style & TextStyle.VariantError) != 0) {
                 _errorUnderlineBounds.Add(new Rect(position.X, _editor.LineHeight, fragmentWidth, 0), GetWavePen(style & ~TextStyle.VariantError));
             }
             // The content divider is checked only until the first fragment finds one.
@@ -271,14 +271,16 @@ namespace VelneNo.Editor.Wpf
 		}
 
         /// <summary>
-        /// The pen is cloned so that recoloring the Path stroke leaves the editor's shared
-        /// ErrorUnderlinePen unchanged.
+        /// The pen is cloned, and its Path copied, which Clone shares, so that recoloring the Path
+        /// stroke leaves the editor's shared ErrorUnderlinePen unchanged.
         /// </summary>
         protected virtual Pen GetWavePen(System.Drawing.Color color) {
 			var result = _editor.ErrorUnderlinePen.Clone();
-            if(result.Brush is VisualBrush && ((VisualBrush)result.Brush).Visual is Path)
+            if(result.Brush is VisualBrush && ((VisualBrush)result.Brush).Visual is Path) {
+            ((VisualBrush)result.Brush).Visual = (Path)System.Windows.Markup.XamlReader.Parse(System.Windows.Markup.XamlWriter.Save(((VisualBrush)result.Brush).Visual));
             ((Path)((VisualBrush) result.Brush).Visual).Stroke =
 			    new SolidColorBrush(Color.FromRgb(color.R, color.G, color.B));
+            }
 			return result;
 		}
 
