@@ -220,7 +220,7 @@ namespace SyntaxEditor_WPF
 					ExpandAndSelectItem(explorer, selNode);
 				}
 				if (tNode != null)
-					tNode.IsExpanded = true;
+					tNode.IsExpanded = list.IndexOf(topNode) >= 0;
 			}
 
 			/// <summary>
@@ -396,7 +396,7 @@ namespace SyntaxEditor_WPF
 			new LanguageInfo("python", "*.py", "Python"),
 			new LanguageInfo("assembler", "*.asm", "Assembler "),
 			new LanguageInfo("delphi", "*.pas;*.bpg;*.dpr;*.dpk", "Delphi"),
-			new LanguageInfo("c++builder", "*.hpp; *.cpp", "C++ Builder "),
+			new LanguageInfo("c++builder", "*.hpp;*.cpp", "C++ Builder "),
 			new LanguageInfo("sql_oracle", "*.sql", "SQL"),
 			new LanguageInfo("tcltk", "*.tcl", "TclTk"),
 			new LanguageInfo("il", "*.il", "MSIL"),
@@ -404,8 +404,8 @@ namespace SyntaxEditor_WPF
 			new LanguageInfo("-","",""),
 			new LanguageInfo("batch", "*.bat", "Command Prompt"),
 			new LanguageInfo("ini", "*.ini", "Ini files"),
-			new LanguageInfo("unix_shell", "*.sh;.csh", "Unix Shell"),
-			new LanguageInfo("dfm_files", "*.dfm; *.xfm", "DFM File"),
+			new LanguageInfo("unix_shell", "*.sh;*.csh", "Unix Shell"),
+			new LanguageInfo("dfm_files", "*.dfm;*.xfm", "DFM File"),
 			new LanguageInfo("text", "*.txt", "Text files"),
 
 			new LanguageInfo("-","",""),
@@ -751,6 +751,8 @@ namespace SyntaxEditor_WPF
 		private void RemovePage(object sender, EventArgs e)
 		{
 			int i = tcEditors.SelectedIndex;
+			if (tcEditors.SelectedItem != null)
+				editors.Remove(tcEditors.SelectedItem);
 			tcEditors.Items.Remove(tcEditors.SelectedItem);
 			// Selects the tab before the removed one, or the first tab when the first one was
 			// removed.
@@ -1113,7 +1115,7 @@ namespace SyntaxEditor_WPF
 				case "cmiFind":
 				case "cmiReplace":
 				case "cmiGoto":
-					item.IsEnabled = enabled && edit.Selection.CanCut(); break;
+					item.IsEnabled = enabled; break;
 				case "cmiCut":
 					if (selection)
 						item.IsEnabled = enabled && edit.Selection.CanCut();
@@ -1333,6 +1335,7 @@ namespace SyntaxEditor_WPF
 				// Bookmarks are shared across sources, so this source is unregistered from
 				// BookMarkManager before its tab goes away.
 				VelneNo.Editor.Wpf.BookMarkManager.Unregister(edit.Source);
+				editors.Remove(this.tcEditors.SelectedItem);
 			}
 			this.tcEditors.Items.Remove(this.tcEditors.SelectedItem);
 			UpdateControls(false);
