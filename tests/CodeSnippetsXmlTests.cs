@@ -37,6 +37,9 @@ namespace VelneNo.Tests
 			Assert.Equal("for", owner[0].Title);
 			Assert.Equal("if (x) { }", owner[1].Code);
 			Assert.All(owner, snippet => Assert.Same(owner, snippet.Parent));
+
+			Read<XmlCodeSnippetsInfo>("<CodeSnippetCollection />").FixupReferences(owner);
+			Assert.Empty(owner);
 		}
 
 		[Fact]

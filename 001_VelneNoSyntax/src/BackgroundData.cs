@@ -136,7 +136,7 @@ namespace VelneNo.Syntax
 						{
 							return;
 						}
-						_items.Insert(i + 1, new BackgroundDataItem(index, index, value));
+						_items.Insert(++i, new BackgroundDataItem(index, index, value));
 						break;
 					}
 					// Strictly inside a run: the run is split in two around index, e.g. setting 5

@@ -60,10 +60,10 @@ namespace VelneNo.Syntax
                 this.codeSnippets = value;
                 if (this.owner != null)
                 {
-                    // Setter replaces the owner's contents, and a null value throws once the owner
-                    // is cleared.
+                    // Setter replaces the owner's contents; a null value, as from a file with no
+                    // snippets, leaves the owner empty.
                     this.owner.Clear();
-                    foreach (CodeSnippet item in value)
+                    foreach (CodeSnippet item in value ?? new CodeSnippet[0])
                     {
                         this.owner.Add(item);
                         // Each loaded snippet gets its parent set to the owning collection.
