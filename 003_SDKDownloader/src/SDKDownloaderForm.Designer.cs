@@ -253,7 +253,9 @@ namespace SDKDownloader
 
         private void tmrProgress_Tick(object sender, System.EventArgs e)
         {
-            pnlProgress.BackgroundImage = CreateFeedbackImage();
+            // The previous frame is disposed once the new one replaces it.
+            using (pnlProgress.BackgroundImage)
+                pnlProgress.BackgroundImage = CreateFeedbackImage();
             pnlProgress.Invalidate();
 
             if ((m_sdkdocs_progress > 5))
@@ -410,6 +412,9 @@ namespace SDKDownloader
                 catch (System.Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
+                    // A failed download is told; a help file that cannot be opened is not.
+                    if (e.Error != null)
+                        MessageBox.Show("I'm afraid I could not download the Grasshopper SDK documentation: " + e.Error.Message, "Download problem", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                     ProjectData.ClearProjectError();
                 }
             }
