@@ -97,9 +97,8 @@ namespace VelneNo.Editor.Wpf.ToolboxControlsInstaller
             // The default value holds the toolbox category name; "" names it on .NET and on Mono,
             // which rejects null.
             Registry.SetValue(regKeyName, "", categoryName);
-            // Codebase is stored exactly as given on the command line, so a relative path stays
-            // relative.
-            Registry.SetValue(regKeyName, "Codebase", dllPath);
+            // Codebase is stored as a full path, so the toolbox finds the library from any folder.
+            Registry.SetValue(regKeyName, "Codebase", Path.GetFullPath(dllPath));
             Registry.SetValue(regKeyName, "WPFControls", "1");
 
             DeleteTbdFiles();
@@ -110,9 +109,8 @@ namespace VelneNo.Editor.Wpf.ToolboxControlsInstaller
         static void Uninstall(string dllPath, string categoryName)
         {
             var regKeyName = GetTciRegistryKeyName(dllPath);
-            // Throws if the key does not exist, for example when uninstalling a library that was
-            // never installed.
-            Registry.LocalMachine.DeleteSubKeyTree(regKeyName);
+            // A missing key, as for a library that was never installed, is no error.
+            Registry.LocalMachine.DeleteSubKeyTree(regKeyName, false);
 
             DeleteTbdFiles();
 
