@@ -10,7 +10,7 @@ using VelneNo.Syntax.Schemes;
 namespace LibraryExample
 {
 	/// <summary>
-	/// One short run of each public job of VelneNo.Syntax, VelneNo.Syntax.Schemes and VelneNo.Editor.
+	/// One short run of each public feature of VelneNo.Syntax, VelneNo.Syntax.Schemes and VelneNo.Editor.
 	/// Usage: LibraryExample.exe [language], e.g. Sql.
 	/// </summary>
 	class Program
