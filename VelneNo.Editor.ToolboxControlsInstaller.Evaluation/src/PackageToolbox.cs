@@ -37,59 +37,57 @@ namespace VelneNo.Editor.ToolboxControlsInstaller.Evaluation
 
     private void OnRefreshToolbox(object sender, EventArgs e)
     {
-      IToolboxService service;
-      IVsToolbox service2;
       Assembly assembly;
       // Either service may be missing; each step below runs only when its own service was
       // obtained, so a missing toolbox service leaves the tab untouched instead of throwing.
-      service = base.GetService(typeof(IToolboxService)) as IToolboxService;
-      service2 = base.GetService(typeof(IVsToolbox)) as IVsToolbox;
-      if (service != null)
+      IToolboxService toolboxService = base.GetService(typeof(IToolboxService)) as IToolboxService;
+      IVsToolbox vsToolbox = base.GetService(typeof(IVsToolbox)) as IVsToolbox;
+      if (toolboxService != null)
       {
         // Existing items under the category are removed before the tab itself, so a repeated
         // initialize or upgrade does not leave duplicates when the items are added again.
-        foreach (ToolboxItem item in service.GetToolboxItems(PackageToolbox.CategoryName))
+        foreach (ToolboxItem item in toolboxService.GetToolboxItems(PackageToolbox.CategoryName))
         {
-          service.RemoveToolboxItem(item);
+          toolboxService.RemoveToolboxItem(item);
         }
       }
-      if (service2 != null)
+      if (vsToolbox != null)
       {
-        service2.RemoveTab(PackageToolbox.CategoryName);
+        vsToolbox.RemoveTab(PackageToolbox.CategoryName);
       }
-      if (service != null)
+      if (toolboxService != null)
       {
         // The same add loop runs once for each library assembly; a null host lets every item type
         // the assembly exposes be picked up.
         assembly = typeof(VelneNo.Common.Consts).Assembly;
-        foreach (ToolboxItem item2 in ToolboxService.GetToolboxItems(assembly, null))
+        foreach (ToolboxItem item in ToolboxService.GetToolboxItems(assembly, null))
         {
-          service.AddToolboxItem(item2, PackageToolbox.CategoryName);
+          toolboxService.AddToolboxItem(item, PackageToolbox.CategoryName);
         }
         assembly = typeof(VelneNo.Editor.SyntaxEdit).Assembly;
-        foreach (ToolboxItem item3 in ToolboxService.GetToolboxItems(assembly, null))
+        foreach (ToolboxItem item in ToolboxService.GetToolboxItems(assembly, null))
         {
-          service.AddToolboxItem(item3, PackageToolbox.CategoryName);
+          toolboxService.AddToolboxItem(item, PackageToolbox.CategoryName);
         }
-        assembly = typeof(VelneNo.Syntax.Parsers.CsParser).Assembly;        
-        foreach (ToolboxItem item4 in ToolboxService.GetToolboxItems(assembly, null))
+        assembly = typeof(VelneNo.Syntax.Parsers.CsParser).Assembly;
+        foreach (ToolboxItem item in ToolboxService.GetToolboxItems(assembly, null))
         {
-          service.AddToolboxItem(item4, PackageToolbox.CategoryName);
+          toolboxService.AddToolboxItem(item, PackageToolbox.CategoryName);
         }
         assembly = typeof(VelneNo.Syntax.Schemes.LanguageParser).Assembly;
-        foreach (ToolboxItem item5 in ToolboxService.GetToolboxItems(assembly, null))
+        foreach (ToolboxItem item in ToolboxService.GetToolboxItems(assembly, null))
         {
-          service.AddToolboxItem(item5, PackageToolbox.CategoryName);
+          toolboxService.AddToolboxItem(item, PackageToolbox.CategoryName);
         }
         assembly = typeof(VelneNo.Syntax.SyntaxNode).Assembly;
-        foreach (ToolboxItem item6 in ToolboxService.GetToolboxItems(assembly, null))
+        foreach (ToolboxItem item in ToolboxService.GetToolboxItems(assembly, null))
         {
-          service.AddToolboxItem(item6, PackageToolbox.CategoryName);
+          toolboxService.AddToolboxItem(item, PackageToolbox.CategoryName);
         }
         // Selecting the category and refreshing after all adds makes the rebuilt tab visible at
         // once.
-        service.SelectedCategory = PackageToolbox.CategoryName;
-        service.Refresh();
+        toolboxService.SelectedCategory = PackageToolbox.CategoryName;
+        toolboxService.Refresh();
       }
     }
   }
