@@ -19,7 +19,7 @@ namespace SDKDownloader
             m_sdkdocs_bytes = 0;
             m_sdkdocs_progress = 0;
 
-            this.Load += new System.EventHandler(this.frmGHSDKDL_Load);
+            this.Load += new System.EventHandler(this.SDKDownloaderForm_Load);
             this.InitializeComponent();
         }
 
@@ -143,13 +143,13 @@ namespace SDKDownloader
             set
             {
                 EventHandler eventHandler = this.btnCancel_Click;
-                if ((_btnCancel != null))
+                if (_btnCancel != null)
                 {
                     _btnCancel.Click -= eventHandler;
                 }
 
                 _btnCancel = value;
-                if ((_btnCancel != null))
+                if (_btnCancel != null)
                 {
                     _btnCancel.Click += eventHandler;
                 }
@@ -169,13 +169,13 @@ namespace SDKDownloader
             set
             {
                 EventHandler eventHandler = this.tmrProgress_Tick;
-                if ((_tmrProgress != null))
+                if (_tmrProgress != null)
                 {
                     _tmrProgress.Tick -= eventHandler;
                 }
 
                 _tmrProgress = value;
-                if ((_tmrProgress != null))
+                if (_tmrProgress != null)
                 {
                     _tmrProgress.Tick += eventHandler;
                 }
@@ -206,9 +206,9 @@ namespace SDKDownloader
         private long m_sdkdocs_bytes;
 
         [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.NoOptimization)]
-        private void frmGHSDKDL_Load(object sender, System.EventArgs e)
+        private void SDKDownloaderForm_Load(object sender, System.EventArgs e)
         {
-            if ((!SDKDownloader.My.MyProject.Computer.Network.IsAvailable))
+            if (!SDKDownloader.My.MyProject.Computer.Network.IsAvailable)
             {
                 MessageBox.Show("You don't seem to be connected to a network, I'm afraid I cannot download the Grasshopper SDK documentation...", "Download problem", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                 ProjectData.EndApp();
@@ -224,7 +224,7 @@ namespace SDKDownloader
             if (result == System.Windows.Forms.DialogResult.OK)
             {
                 m_sdkdocs_target = dlgSave.FileName;
-                if ((string.IsNullOrEmpty(m_sdkdocs_target)))
+                if (string.IsNullOrEmpty(m_sdkdocs_target))
                 {
                     ProjectData.EndApp();
                 }
@@ -258,7 +258,7 @@ namespace SDKDownloader
                 pnlProgress.BackgroundImage = CreateFeedbackImage();
             pnlProgress.Invalidate();
 
-            if ((m_sdkdocs_progress > 5))
+            if (m_sdkdocs_progress > 5)
             {
                 this.Text = string.Format("{0}% Completed...", m_sdkdocs_progress);
             }
@@ -277,97 +277,97 @@ namespace SDKDownloader
 
                     break;
 
-                case int n1 when n1 < 10:
+                case int n when n < 10:
                     img = SDKDownloader.My.Resources.Resources._02;
 
                     break;
 
-                case int n2 when n2 < 15:
+                case int n when n < 15:
                     img = SDKDownloader.My.Resources.Resources._03;
 
                     break;
 
-                case int n3 when n3 < 20:
+                case int n when n < 20:
                     img = SDKDownloader.My.Resources.Resources._04;
 
                     break;
 
-                case int n4 when n4 < 25:
+                case int n when n < 25:
                     img = SDKDownloader.My.Resources.Resources._05;
 
                     break;
 
-                case int n5 when n5 < 30:
+                case int n when n < 30:
                     img = SDKDownloader.My.Resources.Resources._06;
 
                     break;
 
-                case int n6 when n6 < 35:
+                case int n when n < 35:
                     img = SDKDownloader.My.Resources.Resources._07;
 
                     break;
 
-                case int n7 when n7 < 40:
+                case int n when n < 40:
                     img = SDKDownloader.My.Resources.Resources._08;
 
                     break;
 
-                case int n8 when n8 < 45:
+                case int n when n < 45:
                     img = SDKDownloader.My.Resources.Resources._09;
 
                     break;
 
-                case int n9 when n9 < 50:
+                case int n when n < 50:
                     img = SDKDownloader.My.Resources.Resources._10;
 
                     break;
 
-                case int n10 when n10 < 55:
+                case int n when n < 55:
                     img = SDKDownloader.My.Resources.Resources._11;
 
                     break;
 
-                case int n11 when n11 < 60:
+                case int n when n < 60:
                     img = SDKDownloader.My.Resources.Resources._12;
 
                     break;
 
-                case int n12 when n12 < 65:
+                case int n when n < 65:
                     img = SDKDownloader.My.Resources.Resources._13;
 
                     break;
 
-                case int n13 when n13 < 70:
+                case int n when n < 70:
                     img = SDKDownloader.My.Resources.Resources._14;
 
                     break;
 
-                case int n14 when n14 < 75:
+                case int n when n < 75:
                     img = SDKDownloader.My.Resources.Resources._15;
 
                     break;
 
-                case int n15 when n15 < 80:
+                case int n when n < 80:
                     img = SDKDownloader.My.Resources.Resources._16;
 
                     break;
 
-                case int n16 when n16 < 85:
+                case int n when n < 85:
                     img = SDKDownloader.My.Resources.Resources._17;
 
                     break;
 
-                case int n17 when n17 < 90:
+                case int n when n < 90:
                     img = SDKDownloader.My.Resources.Resources._18;
 
                     break;
 
-                case int n18 when n18 < 95:
+                case int n when n < 95:
                     img = SDKDownloader.My.Resources.Resources._19;
 
                     break;
 
-                case int n19 when n19 < 98:
+                case int n when n < 98:
                     img = SDKDownloader.My.Resources.Resources._20;
 
                     break;
