@@ -84,7 +84,7 @@ namespace VelneNo.Editor
 
             // The percent scan reads the original text, not the builder, so it never sees the
             // values just substituted above.
-            ReplaceEnviromentVariable(sb, text);
+            ReplaceEnvironmentVariable(sb, text);
 
             return sb.ToString();
         }
@@ -196,7 +196,7 @@ namespace VelneNo.Editor
             return organization;
         }
 
-        private static void ReplaceEnviromentVariable(StringBuilder stringBuilder, string text)
+        private static void ReplaceEnvironmentVariable(StringBuilder stringBuilder, string text)
         {
             if (!text.StartsWith("%") || text.Trim(new[] { '%' }).Contains("%"))
             {
