@@ -219,7 +219,7 @@ namespace VelneNo.Editor.Wpf
 				// Ideographic spaces and ASCII spaces get separate symbols. EqualStyles splits
 				// mixed space runs so each run holds only one kind.
 				if (_editor.Whitespace.SpaceSymbol != (Char)0 && (style & TextStyle.IsSpace) != 0)
-					specialSymbol = s.Replace('　', _editor.Whitespace.LongSpaceSymbol).Replace(' ', _editor.Whitespace.SpaceSymbol) as String;
+					specialSymbol = s.Replace('　', _editor.Whitespace.LongSpaceSymbol).Replace(' ', _editor.Whitespace.SpaceSymbol);
 				else if (_editor.Whitespace.TabSymbol != (Char)0 && (style & TextStyle.IsTab) != 0) {
                 	// One tab symbol per tab character, so the fragment keeps its character count.
                 	var sb = new StringBuilder(s.Length);
@@ -401,10 +401,10 @@ namespace VelneNo.Editor.Wpf
                 dc.DrawRectangle(new SolidColorBrush(Color.FromRgb(_lineSeparator.HighlightBackColor.R, _lineSeparator.HighlightBackColor.G, _lineSeparator.HighlightBackColor.B)), null, rect);
             }
             if (_underlineBackBounds.HasValue) {
-                var rp = new SolidColorBrush(Color.FromRgb(EditConsts.DefaultHighlightOutlineAreaColor.R, EditConsts.DefaultHighlightOutlineAreaColor.G, EditConsts.DefaultHighlightOutlineAreaColor.B));
+                var brush = new SolidColorBrush(Color.FromRgb(EditConsts.DefaultHighlightOutlineAreaColor.R, EditConsts.DefaultHighlightOutlineAreaColor.G, EditConsts.DefaultHighlightOutlineAreaColor.B));
                 // A placeholder fragment lets ModifyTextDisplay handlers recolor the outline bar.
                 // Its Background becomes the pen brush.
-                var fragment = new TextFragmentData(-1, 0, null, rp, String.Empty, null);
+                var fragment = new TextFragmentData(-1, 0, null, brush, String.Empty, null);
                 _editor.InvokeModifyTextDisplay(new ModifyTextDisplayEventArgs(null, fragment));
                 var p = new Pen(fragment.Background, 2);
                 dc.DrawLine(p, _underlineBackBounds.Value.BottomLeft, _underlineBackBounds.Value.BottomRight);
