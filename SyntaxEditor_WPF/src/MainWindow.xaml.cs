@@ -695,8 +695,7 @@ namespace SyntaxEditor_WPF
 					{
 						// Each step changes the font by half a point. For example, 12 with delta
 						// -1 gives 11.5.
-						double n = edit.FontSize + 0.5f * delta;
-						edit.FontSize = n;
+						edit.FontSize = edit.FontSize + 0.5f * delta;
 						edit.MakeVisible(edit.Position);
 					}
 				}
@@ -725,7 +724,7 @@ namespace SyntaxEditor_WPF
 			}
 			if ((e.State & NotifyStates.Reformat ) != 0)
 			{
-				item = string.Format("Text was formatted");
+				item = "Text was formatted";
 				this.UpdateEvents(false, item);
 			}
 		}
@@ -918,9 +917,9 @@ namespace SyntaxEditor_WPF
 		private string GetParamText(ISyntaxNode node)
 		{
 			string result = string.Empty;
-			ISyntaxNode btn = node.FindNode((int)NetNodeType.Parameters);
-			if (btn != null && btn.HasChildren)
-				foreach (ISyntaxNode paramNode in btn.ChildList)
+			ISyntaxNode parametersNode = node.FindNode((int)NetNodeType.Parameters);
+			if (parametersNode != null && parametersNode.HasChildren)
+				foreach (ISyntaxNode paramNode in parametersNode.ChildList)
 				{
 					if (paramNode.NodeType == (int)NetNodeType.Parameter)
 					{
@@ -1396,7 +1395,7 @@ namespace SyntaxEditor_WPF
 					string fName = saveFileDialog.FileName;
 					edit.Source.SaveFile(fName);
 					edit.Source.FileName = fName;
-					this.UpdatePage((System.Windows.Controls.TabItem)(this.tcEditors.SelectedItem as System.Windows.Controls.TabItem), fName);
+					this.UpdatePage(this.tcEditors.SelectedItem as System.Windows.Controls.TabItem, fName);
 					
 					string newFileExt = ExtractFileExt(edit.Source.FileName);
 					if (string.Compare(newFileExt, oldFileExt, true) != 0)
@@ -1835,7 +1834,7 @@ namespace SyntaxEditor_WPF
 			// Clicking a tab header moves keyboard focus into that tab's editor.
 			if (sender is System.Windows.Controls.TabItem)
 			{
-				TextEditor edit = (TextEditor)editors[(System.Windows.Controls.TabItem)sender];
+				TextEditor edit = (TextEditor)editors[sender];
 				if (edit != null && !edit.IsFocused)
 					edit.Focus();
 			}
